@@ -52,6 +52,19 @@ public static class Host
 			case "show":
 				Show(Find(w[1]).transform, 0);
 				break;
+			case "connect":
+				Security.SecurityWrapperService.Instance.Connect(w[1], w[2], int.Parse(w[3]));
+				break;
+			case "member":
+				Security.SecurityWrapperService.Instance.SetMemberData(w[1], w[2]);
+				break;
+			case "state":
+				ConnectedStatus.Instance.currentState = (ConnectedStatus.BOX_CONNECTION_STATE)Enum.Parse(typeof(ConnectedStatus.BOX_CONNECTION_STATE), w[1], true);
+				break;
+			case "login":
+				ApplicationDataManager.instance.currentPlayerProfile = new PlayerProfile { customerID = int.Parse(w[1]), handedness = w[2] };
+				ApplicationDataManager.instance.isUserLoggedIn = true;
+				break;
 			case "pref":
 				if (float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out var f)) { PlayerPrefs.SetFloat(w[1], f); }
 				else { PlayerPrefs.SetString(w[1], w[2]); }
@@ -92,6 +105,11 @@ public static class Host
 
 	static void SetMember(GameObject go, string member, string value)
 	{
+		if (member == "active")
+		{
+			go.SetActive(bool.Parse(value));
+			return;
+		}
 		foreach (var c in go.GetComponents<Component>())
 		{
 			var field = c.GetType().GetField(member);

@@ -13,6 +13,9 @@ public static class Scene
 		var scene = new GameObject("Scene");
 		scene.SetActive(false);
 		root = scene.transform;
+		Security.SecurityWrapperService.Reset();
+		Add<ApplicationDataManager>("ApplicationDataManager");
+		Add<ConnectedStatus>("ConnectedStatus");
 
 		var info = Add<SkillsAssessmentTargetInfoView>("TargetInfo");
 		Wire(info, "_targetDistanceLine", Add<UILabel>("TargetDistance", info.transform));
@@ -21,6 +24,17 @@ public static class Scene
 		Wire(info, "_deleteButton", Add<UIEventListener>("DeleteButton", info.transform));
 		Add<EllipseTexture>("Ellipse");
 
+		var about = Add<AboutPanel>("AboutPanel");
+		foreach (var label in new[] { "softwareVersionLabel", "unitSerialNumberLabel", "firmwareVersionLabel", "registeredToLabel", "shotCounterLabel" })
+		{
+			Wire(about, label, Add<UILabel>(label.Replace("Label", string.Empty), about.transform));
+		}
+		Wire(about, "registerDeviceButton", Add<UIButton>("RegisterButton", about.transform).gameObject);
+		Wire(about, "_loginWindow", Inactive(Make("LogsWindow", about.transform)));
+		Inactive(about.gameObject);
+		var icon = Add<ConnectionButtonToggle>("ConnectionIcon");
+		icon.connectedState = Inactive(Add<UISprite>("ConnectedState", icon.transform).gameObject);
+
 		scene.SetActive(true);
 	}
 
@@ -28,6 +42,12 @@ public static class Scene
 	{
 		var go = new GameObject(name);
 		go.transform.parent = parent ?? root;
+		return go;
+	}
+
+	static GameObject Inactive(GameObject go)
+	{
+		go.SetActive(false);
 		return go;
 	}
 

@@ -35,6 +35,8 @@ public static class Scene
 		var icon = Add<ConnectionButtonToggle>("ConnectionIcon");
 		icon.connectedState = Inactive(Add<UISprite>("ConnectedState", icon.transform).gameObject);
 
+		BuildHistory();
+
 		scene.SetActive(true);
 	}
 
@@ -43,6 +45,86 @@ public static class Scene
 		var go = new GameObject(name);
 		go.transform.parent = parent ?? root;
 		return go;
+	}
+
+	static void BuildHistory()
+	{
+		var prefabs = Inactive(Make("Prefabs")).transform;
+		var row = Add<HistoryRowLabels>("HistoryRow", prefabs);
+		row.dateLabel = Add<UILabel>("Date", row.transform);
+		row.durationLabel = Add<UILabel>("Duration", row.transform);
+		row.clubsLabel = Add<UILabel>("Clubs", row.transform);
+		row.shotsLabel = Add<UILabel>("Shots", row.transform);
+		row.greenIcon = Inactive(Make("GreenIcon", row.transform));
+		row.challengeIcon = Add<UISprite>("ChallengeIcon", row.transform);
+		row.skillsAssessmentIcon = Add<UISprite>("SkillsIcon", row.transform);
+		Inactive(row.challengeIcon.gameObject);
+		Inactive(row.skillsAssessmentIcon.gameObject);
+		Add<UIDragScrollView>("Drag", row.transform);
+
+		var history = Add<HistoryPanel>("HistoryPanel");
+		history.historyRow = row.gameObject;
+		history.historyRowHeight = 40;
+		history.practiceButton = Tab("PracticeTab", history.transform, history.UICall_OpenPracticeHistory, true);
+		history.challengesButton = Tab("ChallengesTab", history.transform, history.UICall_OpenChallengesHistory, false);
+		history.gameImprovementButton = Tab("SkillsTab", history.transform, history.UICall_OpenGameImprovementHistory, false);
+		history.SpecialLabel = Add<UILabel>("SpecialLabel", history.transform);
+		history.SpecialLabel.text = "GREEN PERFORMANCE";
+		history.parentPanel = Add<UIScrollView>("Rows", history.transform).gameObject;
+		history.PrevButton = Add<UIButton>("PrevButton", history.transform);
+		history.PrevButton.onClick = history.PrevPageClicked;
+		history.NextButton = Add<UIButton>("NextButton", history.transform);
+		history.NextButton.onClick = history.NextPageClicked;
+		history.PagesLabel = Add<UILabel>("PagesLabel", history.transform);
+
+		var graph = Add<SessionGraph>("SessionGraph", history.transform);
+		var sliding = Inactive(Make("HistoryToggleObject", graph.transform)).transform;
+		graph.titleLabel = Add<UILabel>("Title", sliding);
+		graph.shotsLabel = Add<UILabel>("ShotsTable", sliding);
+		Add<UIButton>("DeleteSessionButton", sliding).onClick = graph.DeleteClicked;
+		history.sessionHistoryPanel = graph;
+
+		var green = Add<TargetPracticePerformancePanelMenuView>("GreenPerformance");
+		var scroll = Add<UIScrollView>("ScrollView", green.transform);
+		Wire(green, "_practiceNameLabel", Add<UILabel>("Title", green.transform));
+		Wire(green, "_scrollView", scroll);
+		Wire(green, "_itemsRootGrid", Add<UIGrid>("Grid", scroll.transform));
+		history.PerformancePanelMenuView = Inactive(green.gameObject).GetComponent<TargetPracticePerformancePanelMenuView>();
+
+		history.ChallengeLeaderboardView = ResultsScreen();
+		var skills = Add<SkillsAssessmentSetupView>("SkillsPerformance");
+		skills.targetsLabel = Add<UILabel>("Targets", skills.transform);
+		history.SAPerformanceView = Inactive(skills.gameObject).GetComponent<SkillsAssessmentSetupView>();
+	}
+
+	static UIToggle Tab(string name, Transform parent, System.Action onChange, bool value)
+	{
+		var tab = Add<UIToggle>(name, parent);
+		tab.value = value;
+		tab.group = 1;
+		tab.onChange = onChange;
+		return tab;
+	}
+
+	static CGFinalResultsUIManager ResultsScreen()
+	{
+		var results = Add<CGFinalResultsUIManager>("ResultsScreen");
+		results.scoreLabel = Add<UILabel>("ScoreLabel", results.transform);
+		var rank = Add<UIRankItem>("RankRow", Make("TopScores", results.transform).transform);
+		rank.gameObject.AddComponent<UISprite>();
+		rank.Rank = Add<UILabel>("Rank", rank.transform);
+		rank.Date = Add<UILabel>("Date", rank.transform);
+		rank.Score = Add<UILabel>("Score", rank.transform);
+		results.RankScores_Master = Inactive(rank.gameObject).GetComponent<UIRankItem>();
+		var shot = Add<UIShotItem>("ShotPanel", Make("ShotPanels", results.transform).transform);
+		shot.background = Add<UISprite>("Background", shot.transform).gameObject;
+		shot.shotNumber = Add<UILabel>("ShotNumber", shot.transform);
+		shot.score = Add<UILabel>("Score", shot.transform);
+		shot.bestShotHighlight = Inactive(Make("BestShot", shot.transform));
+		shot.rightDivider = Inactive(Make("RightDivider", shot.transform));
+		results.shotPanel_Master = Inactive(shot.gameObject).GetComponent<UIShotItem>();
+		Inactive(results.gameObject);
+		return results;
 	}
 
 	static GameObject Inactive(GameObject go)

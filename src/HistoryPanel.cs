@@ -350,6 +350,7 @@ public class HistoryPanel : MonoBehaviour
         else
         {
             shotData = historyActivityData.ShotsData;
+            SetCurrentSelected(sessionDate.Year.ToString(), sessionDate.Month, sessionDate.Day);
         }
 
         // The shots list is passed by ref, along with whether the practice tab is selected.

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CGameScoreCard : MonoBehaviour
+{
+	public enum POINTS_TYPE { YARDS, INCHES, POINTS }
+}

@@ -154,6 +154,10 @@ public static class Host
 		if (label != null) { line.Append(" \"" + label.text + "\""); }
 		if (sprite != null) { line.Append(string.Format(" color=({0},{1},{2})", Mathf.RoundToInt(sprite.color.r * 255), Mathf.RoundToInt(sprite.color.g * 255), Mathf.RoundToInt(sprite.color.b * 255))); }
 		if (renderer != null && renderer.material != null) { line.Append(" material=" + renderer.material.name); }
+		var toggle = go.GetComponent<UIToggle>();
+		var slider = go.GetComponent<UISlider>();
+		if (toggle != null && toggle.value) { line.Append(" on"); }
+		if (slider != null) { line.Append(" value=" + slider.value.ToString("0.###", CultureInfo.InvariantCulture)); }
 		if (t.localPosition != Vector3.zero) { line.Append(" at " + t.localPosition); }
 		Console.WriteLine(line);
 		var texture = go.GetComponent<UITexture>();

@@ -14,6 +14,7 @@ public static class Scene
 		scene.SetActive(false);
 		root = scene.transform;
 		Security.SecurityWrapperService.Reset();
+		Add<UIOfflinePanelAutoHide>("OfflineAutoHide").offlinePanel = Make("OfflinePanel");
 		Add<ApplicationDataManager>("ApplicationDataManager");
 		Add<ConnectedStatus>("ConnectedStatus");
 
@@ -36,8 +37,10 @@ public static class Scene
 		icon.connectedState = Inactive(Add<UISprite>("ConnectedState", icon.transform).gameObject);
 
 		BuildHistory();
+		BuildTargetPractice();
 
 		scene.SetActive(true);
+		MonoBehaviour.RunFrame(0f);
 	}
 
 	static GameObject Make(string name, Transform parent = null)
@@ -65,9 +68,9 @@ public static class Scene
 		var history = Add<HistoryPanel>("HistoryPanel");
 		history.historyRow = row.gameObject;
 		history.historyRowHeight = 40;
-		history.practiceButton = Tab("PracticeTab", history.transform, history.UICall_OpenPracticeHistory, true);
-		history.challengesButton = Tab("ChallengesTab", history.transform, history.UICall_OpenChallengesHistory, false);
-		history.gameImprovementButton = Tab("SkillsTab", history.transform, history.UICall_OpenGameImprovementHistory, false);
+		history.practiceButton = Toggle("PracticeTab", history.transform, 1, history.UICall_OpenPracticeHistory, true);
+		history.challengesButton = Toggle("ChallengesTab", history.transform, 1, history.UICall_OpenChallengesHistory);
+		history.gameImprovementButton = Toggle("SkillsTab", history.transform, 1, history.UICall_OpenGameImprovementHistory);
 		history.SpecialLabel = Add<UILabel>("SpecialLabel", history.transform);
 		history.SpecialLabel.text = "GREEN PERFORMANCE";
 		history.parentPanel = Add<UIScrollView>("Rows", history.transform).gameObject;
@@ -97,11 +100,52 @@ public static class Scene
 		history.SAPerformanceView = Inactive(skills.gameObject).GetComponent<SkillsAssessmentSetupView>();
 	}
 
-	static UIToggle Tab(string name, Transform parent, System.Action onChange, bool value)
+	static void BuildTargetPractice()
+	{
+		var view = Add<TargetPracticeSettingsView>("SettingsView");
+		var controller = Add<TargetPracticeController>("TargetPractice");
+		controller.pin = Make("TargetPin", controller.transform);
+		Wire(controller, "_settingsView", view);
+		var settings = Make("Settings", view.transform).transform;
+		Wire(view, "_settingsGameObject", settings.gameObject);
+		Wire(view, "_settingsToggle", Toggle("SettingsTab", view.transform, 2, view.SettingsClicked));
+		Wire(view, "_performanceToggle", Toggle("PerformanceTab", view.transform, 2, view.PerformanceClicked));
+		Wire(view, "_easyTargetSizeToggle", Toggle("EasyToggle", settings, 3, view.OnEasyFieldsClicked));
+		Wire(view, "_mediumTargetSizeToggle", Toggle("MediumToggle", settings, 3, view.OnMediumFieldsClicked));
+		Wire(view, "_hardTargetSizeToggle", Toggle("HardToggle", settings, 3, view.OnHardFieldsClicked));
+		var handlers = new System.Action[] { view.Easy1Clicked, view.Easy2Clicked, view.Easy3Clicked, view.Medium4Clicked, view.Medium5Clicked, view.Medium6Clicked, view.Hard7Clicked, view.Hard8Clicked, view.Hard9Clicked };
+		var selectors = new[] { "EasyModeFieldSelector", "MediumModeFieldSelector", "HardModeFieldSelector" };
+		var toggles = new[] { "_easy1Toggle", "_easy2Toggle", "_easy3Toggle", "_med1Toggle", "_med2Toggle", "_med3Toggle", "_hard1Toggle", "_hard2Toggle", "_hard3Toggle" };
+		for (int i = 0; i < 9; i++)
+		{
+			if (i % 3 == 0)
+			{
+				Wire(view, selectors[i / 3], Make(selectors[i / 3].Replace("ModeFieldSelector", "Fields"), settings));
+			}
+			var selector = settings.FindChild(selectors[i / 3].Replace("ModeFieldSelector", "Fields"));
+			Wire(view, toggles[i], Toggle(((TargetGreenField)i).ToString(), selector, 4, handlers[i]));
+		}
+		view.distanceSlider = Add<UISlider>("DistanceSlider", settings);
+		view.distanceSlider.onChange = view.UpdateSlider;
+		view.distanceSliderLabel = Add<UILabel>("DistanceLabel", settings);
+		Add<UIButton>("PlusButton", settings).onClick = view.IncrementSlider;
+		Add<UIButton>("MinusButton", settings).onClick = view.DecrementSlider;
+		Add<UIButton>("ApplyButton", settings).onClick = view.Apply;
+		Add<UIButton>("CloseButton", settings).onClick = view.CloseClicked;
+		var performance = Make("Performance", view.transform);
+		Wire(view, "_performanceGameObject", performance);
+		Wire(view, "_performancePracticeNameLabel", Add<UILabel>("PracticeName", performance.transform));
+		var scroll = Add<UIScrollView>("PerformanceScroll", performance.transform);
+		Wire(view, "_performanceScrollView", scroll);
+		Wire(view, "_performanceItemsRootGrid", Add<UIGrid>("PerformanceGrid", scroll.transform));
+		Inactive(view.gameObject);
+	}
+
+	static UIToggle Toggle(string name, Transform parent, int group, System.Action onChange, bool value = false)
 	{
 		var tab = Add<UIToggle>(name, parent);
 		tab.value = value;
-		tab.group = 1;
+		tab.group = group;
 		tab.onChange = onChange;
 		return tab;
 	}

@@ -65,6 +65,10 @@ public static class Host
 				ApplicationDataManager.instance.currentPlayerProfile = new PlayerProfile { customerID = int.Parse(w[1]), handedness = w[2] };
 				ApplicationDataManager.instance.isUserLoggedIn = true;
 				break;
+			case "shot":
+				var shot = w.Skip(2).Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+				CSimulationManager.instance.LaunchBall(new TFlightData { Club = w[1], BallSpeed = shot[0], LaunchAngle = shot[1], Carry = shot[2], Total = shot[3], Offline = shot[4] });
+				break;
 			case "pref":
 				if (float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out var f)) { PlayerPrefs.SetFloat(w[1], f); }
 				else { PlayerPrefs.SetString(w[1], w[2]); }

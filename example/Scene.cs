@@ -38,6 +38,7 @@ public static class Scene
 
 		BuildHistory();
 		BuildTargetPractice();
+		BuildGame();
 
 		scene.SetActive(true);
 		MonoBehaviour.RunFrame(0f);
@@ -94,7 +95,7 @@ public static class Scene
 		Wire(green, "_itemsRootGrid", Add<UIGrid>("Grid", scroll.transform));
 		history.PerformancePanelMenuView = Inactive(green.gameObject).GetComponent<TargetPracticePerformancePanelMenuView>();
 
-		history.ChallengeLeaderboardView = ResultsScreen();
+		history.ChallengeLeaderboardView = ResultsScreen("ResultsScreen");
 		var skills = Add<SkillsAssessmentSetupView>("SkillsPerformance");
 		skills.targetsLabel = Add<UILabel>("Targets", skills.transform);
 		history.SAPerformanceView = Inactive(skills.gameObject).GetComponent<SkillsAssessmentSetupView>();
@@ -141,6 +142,46 @@ public static class Scene
 		Inactive(view.gameObject);
 	}
 
+	static void BuildGame()
+	{
+		Add<CGameManager>("GameManager");
+		Add<CSimulationManager>("Simulation");
+		Add<UI_OptionsManager>("Options");
+		Add<TracerManager>("Tracer");
+		var fade = Add<PanelFade>("PanelFade");
+		fade.widget = fade.gameObject.AddComponent<UISprite>();
+		var preShot = Add<UI_PreShot>("PreShot");
+		preShot.panel = Inactive(Make("PreShotPanel", preShot.transform));
+		preShot.playerLabel = Add<UILabel>("Player", preShot.panel.transform);
+		preShot.roundLabel = Add<UILabel>("Round", preShot.panel.transform);
+		preShot.scoresLabel = Add<UILabel>("Scores", preShot.panel.transform);
+
+		var pin = Add<PinManager>("Pin");
+		pin.theGreen = Make("Green", pin.transform);
+		pin.yardMarkers = Make("YardMarkers", pin.transform);
+		pin.pinAndFlag = Inactive(Make("PinAndFlag", pin.transform));
+		pin.targetRings = Inactive(Add<MeshRenderer>("TargetRings", pin.transform).gameObject);
+		var leaderboard = Add<CGLeaderboardUIManager>("Leaderboard");
+		leaderboard.titleLabel = Add<UILabel>("Title", leaderboard.transform);
+		leaderboard.scoresLabel = Add<UILabel>("Players", leaderboard.transform);
+		var pill = Add<UIPillPanel>("PillPanel");
+		pill.gameLabel = Add<UILabel>("GameName", pill.transform);
+		var mini = Add<UIMiniScoreBoard>("MiniScoreBoard");
+		for (int row = 0; row < 3; row++)
+		{
+			var line = Make("Row", mini.transform).transform;
+			Add<UILabel>("Rank", line).text = (row + 1).ToString();
+			Add<UILabel>("Name", line);
+			Add<UILabel>("Score", line);
+		}
+		Add<CManagerTrackedGameObjects>("TrackedObjects").trackedObjects = new System.Collections.Generic.List<GameObject>
+		{
+			pin.gameObject, Add<CGolfCamera>("GolfCamera").gameObject, Add<CGameScoreCard>("ScoreCard").gameObject,
+			Inactive(leaderboard.gameObject), Inactive(pill.gameObject), Inactive(mini.gameObject), Make("DialsHUD"), Make("ClubSelect"),
+			Add<TargetPracticePreShotInerrupt>("TargetPractice_PreshotButton").gameObject, ResultsScreen("FinalResults").gameObject
+		};
+	}
+
 	static UIToggle Toggle(string name, Transform parent, int group, System.Action onChange, bool value = false)
 	{
 		var tab = Add<UIToggle>(name, parent);
@@ -150,9 +191,9 @@ public static class Scene
 		return tab;
 	}
 
-	static CGFinalResultsUIManager ResultsScreen()
+	static CGFinalResultsUIManager ResultsScreen(string name)
 	{
-		var results = Add<CGFinalResultsUIManager>("ResultsScreen");
+		var results = Add<CGFinalResultsUIManager>(name);
 		results.scoreLabel = Add<UILabel>("ScoreLabel", results.transform);
 		var rank = Add<UIRankItem>("RankRow", Make("TopScores", results.transform).transform);
 		rank.gameObject.AddComponent<UISprite>();

@@ -154,13 +154,32 @@ public static class DatabaseManager
 	/// </summary>
 	public static ChallengeTopScore[] GetChallengeTopScores(int activityId, int count, bool lowestFirst)
 	{
+		var challenge = Query("SELECT CustomerId, ActivityType FROM Activity WHERE Id = @p0", r => new { CustomerId = r.GetInt32(0), ActivityType = ReadActivityType(r) }, activityId).First();
+		return GetChallengeTopScoresByUser(challenge.CustomerId, challenge.ActivityType, count, lowestFirst);
+	}
+
+	public static ChallengeTopScore[] GetChallengeTopScoresByUser(int customerId, CGameManager.GAME_RULES_TYPE challengeType, int count, bool lowestFirst)
+	{
 		return Query(
-			"SELECT a.StartTime, " + (lowestFirst ? "MIN" : "MAX") + "(s.Score) AS Best FROM Activity a JOIN Shot s ON s.ActivityId = a.Id " +
-			"WHERE a.IsDeleted = 0 AND a.ParentId IS NULL AND s.Score IS NOT NULL AND a.QueryType = @p2 " +
-			"AND a.CustomerId = (SELECT CustomerId FROM Activity WHERE Id = @p0) AND a.ActivityType = (SELECT ActivityType FROM Activity WHERE Id = @p0) " +
-			"GROUP BY a.Id ORDER BY Best " + (lowestFirst ? "ASC" : "DESC") + ", a.StartTime LIMIT @p1",
-			r => new ChallengeTopScore { Date = ReadTime(r, "StartTime").ToString("MM/dd/yyyy", CultureInfo.InvariantCulture), Score = r.GetFloat(1) },
-			activityId, count, QueryType.Challenges.ToString()).ToArray();
+			"SELECT a.StartTime, " + (lowestFirst ? "MIN" : "MAX") + "(s.Score) AS Best, a.Id FROM Activity a JOIN Shot s ON s.ActivityId = a.Id " +
+			"WHERE a.IsDeleted = 0 AND a.ParentId IS NULL AND s.Score IS NOT NULL AND a.QueryType = @p3 AND a.CustomerId = @p0 AND a.ActivityType = @p1 " +
+			"GROUP BY a.Id ORDER BY Best " + (lowestFirst ? "ASC" : "DESC") + ", a.StartTime LIMIT @p2",
+			r => new ChallengeTopScore { Date = ReadTime(r, "StartTime").ToString("MM/dd/yyyy", CultureInfo.InvariantCulture), Score = r.GetFloat(1), ActivityId = r.GetInt32(2) },
+			customerId, challengeType.ToString(), count, QueryType.Challenges.ToString()).ToArray();
+	}
+
+	public static int AddChallengeActivity(int customerId, CGameManager.GAME_RULES_TYPE challengeType, DateTime startTime)
+	{
+		return (int)Scalar<long>("INSERT INTO Activity (CustomerId, QueryType, ActivityType, StartTime) VALUES (@p0, @p1, @p2, @p3); SELECT last_insert_rowid();",
+			customerId, QueryType.Challenges.ToString(), challengeType.ToString(), startTime.ToString(TimeFormat, CultureInfo.InvariantCulture));
+	}
+
+	/// <summary>Adds a scored shot to the challenge and keeps its duration up to date.</summary>
+	public static void AddChallengeShot(int activityId, TFlightData shot, float score, int durationInSeconds)
+	{
+		Query("INSERT INTO Shot (ActivityId, Club, BallSpeed, LaunchAngle, Carry, Total, Offline, Score) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7); " +
+			"UPDATE Activity SET DurationInSeconds = @p8 WHERE Id = @p0",
+			r => 0, activityId, shot.Club, shot.BallSpeed, shot.LaunchAngle, shot.Carry, shot.Total, shot.Offline, score, durationInSeconds);
 	}
 
 	/// <summary>The assessment's targets with their shots' yards from the target.</summary>

@@ -39,6 +39,7 @@ public class ChallengeTopScore
 {
 	public float Score;
 	public string Date;
+	public int ActivityId;
 }
 
 public class SkillsAssessmentTargetData

@@ -29,6 +29,11 @@ public static class Host
 				var inner = e is TargetInvocationException ? e.InnerException : e;
 				Console.WriteLine("exception: " + inner.Message);
 			}
+			if (Application.loadedLevelName != null)
+			{
+				Scene.Build(Application.loadedLevelName);
+				Application.loadedLevelName = null;
+			}
 		}
 	}
 

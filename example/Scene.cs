@@ -7,16 +7,37 @@ public static class Scene
 {
 	static Transform root;
 
-	public static void Build()
+	/// <summary>
+	/// A new run, or with a level name the level that Application.LoadLevel asked for ("Main" holds
+	/// no game): the signed-in player, the connection state and the device stay, as they outlive a
+	/// level in the engine.
+	/// </summary>
+	public static void Build(string level = null)
 	{
+		var player = level == null ? null : ApplicationDataManager.instance;
+		var state = level == null ? ConnectedStatus.BOX_CONNECTION_STATE.DISCONNECTED : ConnectedStatus.Instance.currentState;
+		if (level == null)
+		{
+			Security.SecurityWrapperService.Reset();
+		}
 		MonoBehaviour.UnloadScene();
 		var scene = new GameObject("Scene");
 		scene.SetActive(false);
 		root = scene.transform;
-		Security.SecurityWrapperService.Reset();
 		Add<UIOfflinePanelAutoHide>("OfflineAutoHide").offlinePanel = Make("OfflinePanel");
-		Add<ApplicationDataManager>("ApplicationDataManager");
-		Add<ConnectedStatus>("ConnectedStatus");
+		var data = Add<ApplicationDataManager>("ApplicationDataManager");
+		if (player != null)
+		{
+			data.isUserLoggedIn = player.isUserLoggedIn;
+			data.currentPlayerProfile = player.currentPlayerProfile;
+		}
+		Add<ConnectedStatus>("ConnectedStatus").currentState = state;
+		var numericDisplays = Add<NumericDisplays>("NumericDisplays");
+		numericDisplays.offlineLabel = Add<UILabel>("OfflineLabel", numericDisplays.transform);
+		var pause = Inactive(Add<PauseMenu>("PauseMenu").gameObject).GetComponent<PauseMenu>();
+		pause.HUDOfflineGraph = Make("HUDOfflineGraph");
+		var skills = Add<SkillsAssessmentController>("SkillsAssessment");
+		skills.exitPopup = Inactive(Make("ExitPopup", skills.transform));
 
 		var info = Add<SkillsAssessmentTargetInfoView>("TargetInfo");
 		Wire(info, "_targetDistanceLine", Add<UILabel>("TargetDistance", info.transform));
@@ -38,7 +59,10 @@ public static class Scene
 
 		BuildHistory();
 		BuildTargetPractice();
-		BuildGame();
+		if (level != "Main")
+		{
+			BuildGame();
+		}
 
 		scene.SetActive(true);
 		MonoBehaviour.RunFrame(0f);
@@ -145,6 +169,7 @@ public static class Scene
 	static void BuildGame()
 	{
 		Add<CGameManager>("GameManager");
+		Inactive(Add<PauseMenu>("PauseMenu").gameObject);
 		Add<CSimulationManager>("Simulation");
 		Add<UI_OptionsManager>("Options");
 		Add<TracerManager>("Tracer");

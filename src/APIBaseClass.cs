@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// Requests to the online service wait in a queue while a game runs. The online service is not
 /// here; nothing in this code sends a request yet.
@@ -9,5 +11,12 @@ public static class APIBaseClass
 	public static void PauseRequestsQueue()
 	{
 		IsRequestsQueuePaused = true;
+		Debug.Log("Requests queue paused");
+	}
+
+	public static void ResumeRequestsQueue()
+	{
+		IsRequestsQueuePaused = false;
+		Debug.Log("Requests queue resumed");
 	}
 }

@@ -35,24 +35,28 @@ public class BuildTests
 		Assert.Equal(new[] { "Country", "Phone", "Status" }, unsynchronized.OrderBy(n => n));
 	}
 
+	static Texture2D Draw(string arguments)
+	{
+		var texture = Host.Find("Ellipse").GetComponent<UITexture>();
+		var before = texture.mainTexture;
+		Script.Run("click Ellipse DrawEllipse " + arguments, false);
+		for (int i = 0; i < 300 && texture.mainTexture == before; i++) { Script.Run("frame", false); }
+		return (Texture2D)texture.mainTexture;
+	}
+
 	[Fact]
 	public void EllipseFillsTheTextureOnceTheWorkerIsDone()
 	{
-		Script.Run("click Ellipse DrawEllipse 40 15 8 0 0,0");
-		var texture = Host.Find("Ellipse").GetComponent<UITexture>();
-		for (int i = 0; i < 100 && texture.mainTexture == null; i++) { Script.Run("frame", false); }
-
-		var pixels = (Texture2D)texture.mainTexture;
+		Scene.Build();
+		var pixels = Draw("40 15 8 0 0,0");
 		Assert.Equal((0f, 0f, 1f, 0.1f), (pixels.GetPixel(20, 20).r, pixels.GetPixel(20, 20).g, pixels.GetPixel(20, 20).b, pixels.GetPixel(20, 20).a));
 		Assert.Equal(0f, pixels.GetPixel(0, 0).a);
 		Assert.True(pixels.GetPixel(34, 20).a > 0 && pixels.GetPixel(20, 29).a == 0);
 
-		Script.Run("click Ellipse DrawEllipse 40 40 15 8 90 0,0\nframe 20", false);
-		pixels = (Texture2D)texture.mainTexture;
+		pixels = Draw("40 40 15 8 90 0,0");
 		Assert.True(pixels.GetPixel(20, 34).a > 0 && pixels.GetPixel(29, 20).a == 0);
 
-		Script.Run("click Ellipse DrawEllipse 40 15 0 9,4 0,0\nframe 20", false);
-		pixels = (Texture2D)texture.mainTexture;
+		pixels = Draw("40 15 0 9,4 0,0");
 		Assert.True(pixels.GetPixel(20, 24).a > 0 && pixels.GetPixel(20, 26).a == 0);
 	}
 

@@ -141,13 +141,14 @@ public static class Scene
 		var handlers = new System.Action[] { view.Easy1Clicked, view.Easy2Clicked, view.Easy3Clicked, view.Medium4Clicked, view.Medium5Clicked, view.Medium6Clicked, view.Hard7Clicked, view.Hard8Clicked, view.Hard9Clicked };
 		var selectors = new[] { "EasyModeFieldSelector", "MediumModeFieldSelector", "HardModeFieldSelector" };
 		var toggles = new[] { "_easy1Toggle", "_easy2Toggle", "_easy3Toggle", "_med1Toggle", "_med2Toggle", "_med3Toggle", "_hard1Toggle", "_hard2Toggle", "_hard3Toggle" };
+		Transform selector = null;
 		for (int i = 0; i < 9; i++)
 		{
 			if (i % 3 == 0)
 			{
-				Wire(view, selectors[i / 3], Make(selectors[i / 3].Replace("ModeFieldSelector", "Fields"), settings));
+				selector = Make(selectors[i / 3].Replace("ModeFieldSelector", "Fields"), settings).transform;
+				Wire(view, selectors[i / 3], selector.gameObject);
 			}
-			var selector = settings.FindChild(selectors[i / 3].Replace("ModeFieldSelector", "Fields"));
 			Wire(view, toggles[i], Toggle(((TargetGreenField)i).ToString(), selector, 4, handlers[i]));
 		}
 		view.distanceSlider = Add<UISlider>("DistanceSlider", settings);

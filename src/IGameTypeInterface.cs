@@ -159,9 +159,10 @@ public abstract class IGameTypeInterface
 		var scores = scoreCard.GetTrackSheetScores(scoreCard.GetPlayerNameByWinningRank(1));
 		results.CleanShotPanels();
 		results.SetUp((int)totalRoundsToPlay, CGameScoreCard.POINTS_TYPE.POINTS);
+		var bestScore = scores.Max();
 		for (int i = 0; i < scores.Count; i++)
 		{
-			results.UpdateShot(i, scores[i] + " PTS", scores[i] == scores.Max());
+			results.UpdateShot(i, scores[i] + " PTS", scores[i] == bestScore);
 		}
 		var topScores = DatabaseManager.GetChallengeTopScores(_challengeActivityId, CGFinalResultsUIManager.topScoreEntries, _isLowerScoreBetter);
 		for (int i = 0; i < topScores.Length; i++)

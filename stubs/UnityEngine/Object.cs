@@ -16,7 +16,6 @@ namespace UnityEngine
 		static bool Alive(Object o) { return !(o is null) && !o.destroyed; }
 		public static bool operator ==(Object a, Object b) { return Alive(a) || Alive(b) ? ReferenceEquals(a, b) : true; }
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return Alive(o); }
 		public override bool Equals(object other) { return other is Object o ? this == o : other == null && !Alive(this); }
 		public override int GetHashCode() { return base.GetHashCode(); }
 
@@ -107,7 +106,7 @@ namespace UnityEngine
 			if (obj is GameObject go)
 			{
 				go.SetActive(false);
-				go.SendToHierarchy("OnDestroy", true);
+				go.SendToHierarchy("OnDestroy");
 				go.transform.parent = null;
 				foreach (var t in go.transform.Hierarchy())
 				{
@@ -136,9 +135,6 @@ namespace UnityEngine
 		public Transform transform { get; private set; }
 		public bool activeSelf { get; internal set; }
 		public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-		public GameObject gameObject { get { return this; } }
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name)
 		{
@@ -174,11 +170,11 @@ namespace UnityEngine
 			}
 		}
 
-		internal void SendToHierarchy(string message, bool awokenOnly)
+		internal void SendToHierarchy(string message)
 		{
 			foreach (var mb in transform.Hierarchy().SelectMany(t => t.gameObject.components.OfType<MonoBehaviour>()).ToList())
 			{
-				if (!awokenOnly || mb.awoken) { mb.Send(message); }
+				if (mb.awoken) { mb.Send(message); }
 			}
 		}
 
@@ -269,11 +265,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Behaviour : Component
-	{
-	}
-
-	public class MonoBehaviour : Behaviour
+	public class MonoBehaviour : Component
 	{
 		internal static readonly List<MonoBehaviour> live = new List<MonoBehaviour>();
 		internal bool awoken, enabledSent, started;

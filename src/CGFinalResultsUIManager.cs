@@ -253,6 +253,11 @@ public class CGFinalResultsUIManager : MonoBehaviour {
 		// for its round count.
 		NGUITools.SetActive(gameObject, false);
 
+		if(shotPanels == null)
+		{
+			return;
+		}
+
 		foreach(UIShotItem shotItem in shotPanels)
 		{
 			Destroy(shotItem.gameObject);

@@ -46,7 +46,13 @@ public class EllipseTexture : MonoBehaviour
 	/// <summary>
 	/// Generating flag. It called in main thread.
 	/// </summary>
-	private bool _isGenerateComplete;
+	private volatile bool _isGenerateComplete;
+
+	/// <summary>
+	/// Counts the generations started; only the latest one hands its colors on.
+	/// </summary>
+	private int _generation;
+	private readonly object _generationLock = new object();
 	#endregion
 
 	#region Unity Methods
@@ -169,13 +175,27 @@ public class EllipseTexture : MonoBehaviour
 	/// <param name="angle">Angle.</param>
 	private void GenerateEllipseTexture(int sizeX, int sizeY, float angle)
 	{
+		int generation;
+		lock (_generationLock)
+		{
+			generation = ++_generation;
+			_isGenerateComplete = false;
+		}
+		Color[] colors = null;
 		ThreadingUtilities.Run(() =>
 			{
-				GetEllipseTextureColors(sizeX, sizeY, angle);
+				colors = GetEllipseTextureColors(sizeX, sizeY, angle);
 			},
 			() =>
 			{
-				_isGenerateComplete = true;
+				lock (_generationLock)
+				{
+					if (generation == _generation)
+					{
+						_generatedColors = colors;
+						_isGenerateComplete = true;
+					}
+				}
 			},
 			null);
 	}
@@ -186,9 +206,9 @@ public class EllipseTexture : MonoBehaviour
 	/// <param name="sizeX">Size x.</param>
 	/// <param name="sizeY">Size y.</param>
 	/// <param name="angle">Angle.</param>
-	private void GetEllipseTextureColors(int sizeX, int sizeY, float angle)
+	private Color[] GetEllipseTextureColors(int sizeX, int sizeY, float angle)
 	{
-		_generatedColors = new Color[sizeX * sizeY];
+		Color[] colors = new Color[sizeX * sizeY];
 
 		for (int j = 0; j < sizeY; j++)
 		{
@@ -210,9 +230,10 @@ public class EllipseTexture : MonoBehaviour
 				}
 
 				// Row-major layout: row j starts at index j * sizeX.
-				_generatedColors[j * sizeX + i] = col;
+				colors[j * sizeX + i] = col;
 			}
 		}
+		return colors;
 	}
 
 	/// <summary>

@@ -287,7 +287,7 @@ public class GameTypeTarget : IGameTypeInterface
         if (currentBall.GetTrajectory().IsMidFlight(0.6f) && !lateShotCutComplete)
         {
             lateShotCutComplete = true;
-            if ((currentBall.GetTrajectory().GetRestingPosition() - pin.transform.position).magnitude < ring02_RadiusYards)
+            if ((currentBall.GetTrajectory().GetRestingPosition() - pin.transform.position).magnitude * 1.09361f < ring02_RadiusYards)
             {
                 golfCameraManager.SetCameraBehavior(CGolfCamera.CAMERA_BEHAVIOR.CAMERA_45_DEGREES_ZOOM);
                 golfCameraManager.LookAtTarget(true);

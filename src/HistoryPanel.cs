@@ -294,11 +294,9 @@ public class HistoryPanel : MonoBehaviour
 	        }
 	        else
 	        {
-	            // A session with no shots throws and stops the rest of this page. Rows built
-	            // before it remain in rowObjects.
+	            // A session with no shots is logged as an error; its row shows 0 shots.
 	            String error = "Error! While fill History row data, Master activity shots <= 0";
                 AppLog.Log(error, isError:true);
-	            throw new Exception(error);
 	        }
 
 	        label.HistoryActivityData = item;

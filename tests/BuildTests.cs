@@ -40,7 +40,7 @@ public class BuildTests
 		var texture = Host.Find("Ellipse").GetComponent<UITexture>();
 		var before = texture.mainTexture;
 		Script.Run("click Ellipse DrawEllipse " + arguments, false);
-		for (int i = 0; i < 300 && texture.mainTexture == before; i++) { Script.Run("frame", false); }
+		for (int i = 0; i < 300 && texture.mainTexture == before; i++) { System.Threading.Thread.Sleep(1); Script.Run("frame", false); }
 		return (Texture2D)texture.mainTexture;
 	}
 
@@ -58,6 +58,10 @@ public class BuildTests
 
 		pixels = Draw("40 15 0 9,4 0,0");
 		Assert.True(pixels.GetPixel(20, 24).a > 0 && pixels.GetPixel(20, 26).a == 0);
+
+		Script.Run("click Ellipse DrawEllipse 200 80 60 0 0,0", false);
+		pixels = Draw("600 250 200 0 0,0");
+		Assert.Equal((600, 0.1f), (pixels.width, pixels.GetPixel(300, 480).a));
 	}
 
 	[Fact]

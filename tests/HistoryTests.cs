@@ -57,6 +57,9 @@ show HistoryPanel"));
       Shots ""3""
       SkillsIcon color=(255,255,255)
   PrevButton", output);
+
+		output = Rows(Script.Run("login 10 Left\nclick HistoryPanel PopulateTables\nshow Rows"));
+		Assert.EndsWith("Shots \"0\"\n  HistoryRow(Clone) at (-77, 512, 0)\n    Date \"04/01/2016 10:00\"\n    Duration \"2 MIN\"\n    Clubs \"1\"\n    Shots \"1\"\n", output);
 	}
 
 	[Fact]
@@ -121,7 +124,8 @@ show SessionGraph"));
 	[Fact]
 	public void ChallengeLeaderboardShowsShotsBestMarkedAndTheBestOfEachChallenge()
 	{
-		var output = Script.Run("login 7 Right\nset ChallengesTab value true\nclick HistoryRow(Clone)#5 OnChallengeClicked\nshow ResultsScreen").Replace("\r", "");
+		var output = Script.Run("click ResultsScreen Hide\nlogin 7 Right\nset ChallengesTab value true\nclick HistoryRow(Clone)#5 OnChallengeClicked\nshow ResultsScreen").Replace("\r", "");
+		Assert.DoesNotContain("exception", output);
 		Assert.Contains("ScoreLabel \"POINTS\"", output);
 		Assert.Contains("Rank \"1\"\n      Date \"03/09/2016\"\n      Score \"100 PTS\"\n", output);
 		Assert.Contains("Rank \"2\"\n      Date \"03/10/2016\"\n      Score \"50 PTS\"\n", output);

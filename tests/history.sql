@@ -13,7 +13,9 @@ INSERT INTO Activity (Id, CustomerId, ParentId, QueryType, ActivityType, StartTi
  (14, 7, NULL, 'Challenges', 'LongDrive', '2016-03-13 09:00:00', 300, NULL, NULL, 0),
  (20, 7, NULL, 'GameImprovements', 'SkillsAssessment', '2016-03-12 10:00:00', 900, NULL, NULL, 0),
  (21, 7, 20, 'GameImprovements', 'SkillsAssessment', '2016-03-12 10:00:00', 0, NULL, 50, 0),
- (22, 7, 20, 'GameImprovements', 'SkillsAssessment', '2016-03-12 10:05:00', 0, NULL, 100, 0);
+ (22, 7, 20, 'GameImprovements', 'SkillsAssessment', '2016-03-12 10:05:00', 0, NULL, 100, 0),
+ (30, 10, NULL, 'Practices', NULL, '2016-04-02 10:00:00', 60, NULL, NULL, 0),
+ (31, 10, NULL, 'Practices', NULL, '2016-04-01 10:00:00', 120, NULL, NULL, 0);
 INSERT INTO Shot (ActivityId, Club, BallSpeed, LaunchAngle, Carry, Total, Offline, Score) VALUES
  (1, 'Driver', 150, 12, 230, 250, -4, NULL),
  (2, 'PW', 90, 24, 98, 100, 1, 1), (2, 'PW', 88, 25, 95, 97, 8, 0), (3, '7I', 110, 18, 148, 152, -2, 1),
@@ -25,7 +27,8 @@ INSERT INTO Shot (ActivityId, Club, BallSpeed, LaunchAngle, Carry, Total, Offlin
  (13, 'Driver', 150, 12, 230, 250, 0, NULL),
  (14, 'Driver', 150, 12, 230, 250, 0, 250.4), (14, 'Driver', 150, 12, 230, 240, 0, 240),
  (14, 'Driver', 150, 12, 240, 260, 0, 260.6), (14, 'Driver', 150, 12, 235, 255, 0, 255),
- (21, 'SW', 70, 30, 48, 50, 2, 3.5), (21, 'SW', 70, 30, 48, 50, 2, 4), (22, 'PW', 90, 24, 98, 100, 1, 7.2);
+ (21, 'SW', 70, 30, 48, 50, 2, 3.5), (21, 'SW', 70, 30, 48, 50, 2, 4), (22, 'PW', 90, 24, 98, 100, 1, 7.2),
+ (31, 'PW', 90, 24, 98, 100, 1, NULL);
 WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < 25)
 INSERT INTO Activity (Id, CustomerId, QueryType, StartTime, DurationInSeconds) SELECT 100 + i, 9, 'Practices', printf('2017-01-%02d 10:00:00', i), 60 FROM n;
 INSERT INTO Shot (ActivityId, Club) SELECT Id, 'Driver' FROM Activity WHERE CustomerId = 9;

@@ -249,25 +249,25 @@ public class EllipseTexture : MonoBehaviour
 	private float CheckEllipsePoint(float x, float y, float h, float k, float angle)
 	{
 		// Converts degrees to radians (pi / 180).
-		float _tmp = 0.017453292f * angle;
+		float angleRadians = 0.017453292f * angle;
 		// Example: with A = 20, B = 10, angle 0, a point 10 px right of center gives (10 / 20)^2 =
 		// 0.25, which is inside.
-		float result = Mathf.Pow(((x - h) * Mathf.Cos(_tmp) + (y - k) * Mathf.Sin(_tmp)) / _ellipseA, 2) + 
-			Mathf.Pow(((y - k) * Mathf.Cos(_tmp) - (x - h) * Mathf.Sin(_tmp)) / _ellipseB, 2);
+		float result = Mathf.Pow(((x - h) * Mathf.Cos(angleRadians) + (y - k) * Mathf.Sin(angleRadians)) / _ellipseA, 2) + 
+			Mathf.Pow(((y - k) * Mathf.Cos(angleRadians) - (x - h) * Mathf.Sin(angleRadians)) / _ellipseB, 2);
 		return result;
 	}
 
 	//calculate b for x,y and radial alpha, where a is known
 	public static float CalcEllipseB(float x, float y, float h, float k, float angle, float ellipseA)
 	{
-		float _tmp = 0.017453292f * angle;
+		float angleRadians = 0.017453292f * angle;
 		// Squared rotated minor-axis offset of the point from the center.
-		float result1 = Mathf.Pow((y - k) * Mathf.Cos(_tmp) - (x - h) * Mathf.Sin(_tmp), 2);
-		float result2 = 1 - Mathf.Pow(((x - h) * Mathf.Cos(_tmp) + (y - k) * Mathf.Sin(_tmp)) / ellipseA, 2);
+		float minorOffsetSquared = Mathf.Pow((y - k) * Mathf.Cos(angleRadians) - (x - h) * Mathf.Sin(angleRadians), 2);
+		float majorRemainder = 1 - Mathf.Pow(((x - h) * Mathf.Cos(angleRadians) + (y - k) * Mathf.Sin(angleRadians)) / ellipseA, 2);
 		// From the ellipse equation, B = |v| / sqrt(1 - (u / A)^2). For example, A = 20, u = 10, v
 		// = 6 gives sqrt(36 / 0.75), about 6.93. When |u| is at least A, the result is infinite or
 		// NaN.
-		return Mathf.Sqrt(result1 / result2);
+		return Mathf.Sqrt(minorOffsetSquared / majorRemainder);
 	}
 	#endregion
 }

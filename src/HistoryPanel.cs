@@ -213,21 +213,21 @@ public class HistoryPanel : MonoBehaviour
 	{
 		currentYearSelected = year;
 
-		var monthDay = day.ToString();
-		var monthMonth = month.ToString();
+		var dayText = day.ToString();
+		var monthText = month.ToString();
 
 		if (day < MaxItemsPerPage)
 		{
-			monthDay = "0" + day.ToString();
+			dayText = "0" + day.ToString();
 		}
 
 		if (month < MaxItemsPerPage)
 		{
-			monthMonth = "0" + month.ToString();
+			monthText = "0" + month.ToString();
 		}
 
 		// Zero-padded, e.g. month 3 and day 7 give "03-07".
-		currentMonthDaySelected = monthMonth + "-" + monthDay;
+		currentMonthDaySelected = monthText + "-" + dayText;
 	}
 
 	public void DeleteSession()
@@ -360,11 +360,11 @@ public class HistoryPanel : MonoBehaviour
 
 	private void ClearData()
 	{
-		foreach (GameObject MyMenuElements in rowObjects)
+		foreach (GameObject rowObject in rowObjects)
 		{
 			// Rows are destroyed immediately so they are gone before new rows are created in the
 			// same frame.
-			DestroyImmediate (MyMenuElements);
+			DestroyImmediate (rowObject);
 		}
 		rowObjects.Clear ();
 		// Rows are placed from this top position downward.
@@ -452,18 +452,18 @@ public class HistoryPanel : MonoBehaviour
 
         var rounds = challengeHistoryData.AllShotScores.Length;
 
-        string abc = "(";
+        string allShots = "(";
 
         foreach (var i in challengeHistoryData.AllShotScores)
         {
-            abc = abc + i.ToString("F0") + ", ";
+            allShots = allShots + i.ToString("F0") + ", ";
         }
 
         //remove the last comma
-        abc = abc.TrimEnd(',',' ') + ")";
+        allShots = allShots.TrimEnd(',',' ') + ")";
 
         Debug.Log(string.Format("rounds:{0}, bestShot:{1}, all shots:{2}", rounds, challengeHistoryData.BestScore,
-            abc));
+            allShots));
 
         // The shot panel count is rounded up to 3 or 6: 1–2 become 3 and 4–5 become 6. Exactly 3,
         // or 6 and above, stay as they are.
@@ -485,8 +485,8 @@ public class HistoryPanel : MonoBehaviour
             // Scores are compared as whole-number strings, so every shot that rounds to the best
             // score is marked.
             bool isBestScore = challengeHistoryData.AllShotScores[i].ToString("F0").Equals(challengeHistoryData.BestScore.ToString("F0"));
-            string playerName = GetFormattedScoreString(challengeHistoryData.AllShotScores[i], pointsType);
-            ChallengeLeaderboardView.UpdateHistoryShot(i, playerName, isBestScore);
+            string shotScoreFormatted = GetFormattedScoreString(challengeHistoryData.AllShotScores[i], pointsType);
+            ChallengeLeaderboardView.UpdateHistoryShot(i, shotScoreFormatted, isBestScore);
         }
 
         // Fetches up to 8 scores. The last flag is true only for ClosestToPin.

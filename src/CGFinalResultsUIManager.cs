@@ -91,7 +91,7 @@ public class CGFinalResultsUIManager : MonoBehaviour {
 			//Start 8 top scores entries
 			for(int i = 0; i < topScoreEntries; i++)
 			{
-				GameObject newRankScore = GameObject.Instantiate(RankScores_Master.gameObject) as GameObject;
+				GameObject newRankScore = GameObject.Instantiate(RankScores_Master.gameObject);
 				newRankScore.transform.parent = RankScores_Master.transform.parent;
 				// Rows stack downward. With a height of 40, rows sit at 0, -40, ... -280.
 				newRankScore.transform.localPosition = new Vector3(0f, i * RankScores_Master.gameObject.GetComponent<UISprite>().height * -1f, 0f);
@@ -113,7 +113,7 @@ public class CGFinalResultsUIManager : MonoBehaviour {
 	{
 		for (int i = 0; i < (int)shotPanelsToDisplay; i++)
 		{
-			GameObject newShot = GameObject.Instantiate(shotPanel_Master.gameObject) as GameObject;
+			GameObject newShot = GameObject.Instantiate(shotPanel_Master.gameObject);
 			newShot.SetActive(true);
 			UIShotItem newShotPanel = newShot.GetComponent<UIShotItem>();
 			newShotPanel.gameObject.transform.parent = shotPanel_Master.transform.parent;

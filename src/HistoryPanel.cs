@@ -263,7 +263,7 @@ public class HistoryPanel : MonoBehaviour
 	        }
 
             var item = _historyActivityDatas[itemIndex];
-            var clone = UnityEngine.GameObject.Instantiate(historyRow) as GameObject;
+            var clone = UnityEngine.GameObject.Instantiate(historyRow);
             var label = clone.GetComponent<HistoryRowLabels>();
 
             clone.transform.parent = parentPanel.transform;
@@ -393,13 +393,13 @@ public class HistoryPanel : MonoBehaviour
             if (mins > 1440)
             {
                 // E.g. 1500 minutes gives "1 DAYS / 1:0 HRS".
-                var days = (int)mins / 1440;
-                var remainMin = (int)mins % 1440;
+                var days = mins / 1440;
+                var remainMin = mins % 1440;
 
-                return days.ToString() + " DAYS / " + ((int)remainMin / 60) + ":" + ((int)remainMin % 60) + " HRS"; 
+                return days.ToString() + " DAYS / " + (remainMin / 60) + ":" + (remainMin % 60) + " HRS"; 
             }
 
-            return ((int)mins / 60) + ":" + mins % 60 + " HRS";
+            return (mins / 60) + ":" + mins % 60 + " HRS";
         }
         else
         {
@@ -490,7 +490,7 @@ public class HistoryPanel : MonoBehaviour
         }
 
         // Fetches up to 8 scores. The last flag is true only for ClosestToPin.
-        var topScores = DatabaseManager.GetChallengeTopScores(activityId, 8, challengeType == CGameManager.GAME_RULES_TYPE.ClosestToPin);
+        var topScores = DatabaseManager.GetChallengeTopScores(activityId, CGFinalResultsUIManager.topScoreEntries, challengeType == CGameManager.GAME_RULES_TYPE.ClosestToPin);
 
         for(int i = 0; i < topScores.Length; i++)
         {
